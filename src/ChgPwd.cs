@@ -26,6 +26,8 @@ using System.Web.UI.WebControls;
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			Server.Execute("CheckPower.aspx");//检查用户是否登录
+			if(Session["GuestBookAdmin"].ToString()!="yes")
+				Response.End();//Mono 中 CheckPower 里的 Response.End() 不结束本页
 		}
 
 		#region Web 窗体设计器生成的代码

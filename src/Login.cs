@@ -58,7 +58,7 @@ using System.Web.UI.WebControls;
 				Session["GuestBookAdmin"]="no";
 			drResult.Close();
 			conn.Close();
-			Response.Redirect("Index.aspx");
+			Response.Redirect("index.aspx");
 		}
 }
 }

@@ -25,6 +25,8 @@ using System.Web.UI.WebControls;
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			Server.Execute("CheckPower.aspx");//检查是否登录
+			if(Session["GuestBookAdmin"].ToString()!="yes")
+				Response.End();//Mono 中 CheckPower 里的 Response.End() 不结束本页
 			string id=Request.QueryString["id"].ToString();
 			lbMessageID.Text=id;
 			if(!IsPostBack)
