@@ -51,6 +51,8 @@ using System.Web.UI.WebControls;
 	
 		private void btnSubmit_Click(object sender, System.EventArgs e)
 		{
+			if(!Page.IsValid)	//浏览器未做客户端验证时，由服务器端验证
+				return;
 			//连接数据库
 			OleDbConnection conn=db.CreateConnection();
 			conn.Open();

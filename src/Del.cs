@@ -25,15 +25,25 @@ using System.Web.UI.WebControls;
 			{
 				Response.Redirect("index.aspx");
 			}
+			if(Request.QueryString["key"]!=(string)Session["DelKey"])//只接受留言本页面上的删除链接
+			{
+				Response.Redirect("index.aspx");
+			}
 
 			// 连接数据库				
 			OleDbConnection conn = db.CreateConnection();			
 			conn.Open();			
-			OleDbCommand sql = new OleDbCommand("Delete From Content Where ID = @ID",conn);
-			sql.Parameters.Add(new OleDbParameter("@ID",OleDbType.BigInt)) ;
-			sql.Parameters["@ID"].Value=id;
-			sql.ExecuteNonQuery();
-			conn.Close();
+			try
+			{
+				OleDbCommand sql = new OleDbCommand("Delete From Content Where ID = @ID",conn);
+				sql.Parameters.Add(new OleDbParameter("@ID",OleDbType.BigInt)) ;
+				sql.Parameters["@ID"].Value=id;
+				sql.ExecuteNonQuery();
+			}
+			finally
+			{
+				conn.Close();
+			}
 			if(Request.ServerVariables["HTTP_REFERER"]==null)
 				Response.Redirect("index.aspx");
 			else

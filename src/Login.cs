@@ -53,6 +53,7 @@ using System.Web.UI.WebControls;
 			if(drResult.Read())
 			{
 				Session["GuestBookAdmin"]="yes";
+				Session["DelKey"]=Guid.NewGuid().ToString("N");	//删除链接的校验码，防止其他网站冒用删除链接
 			}
 			else
 				Session["GuestBookAdmin"]="no";

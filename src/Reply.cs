@@ -55,6 +55,10 @@ using System.Web.UI.WebControls;
 						Response.End();
 					}
 				}
+				catch(System.Threading.ThreadAbortException)
+				{
+					throw;	//上面的 Response.End() 结束本页，不再提示一次
+				}
 				catch
 				{
 					conn.Close();
@@ -88,15 +92,21 @@ using System.Web.UI.WebControls;
 		{
 			OleDbConnection conn=db.CreateConnection();
 			conn.Open();
-			OleDbCommand sql=new OleDbCommand("Update Content Set IsReplyed = true,ReplyTime = @ReplyTime,ReplyContent = @ReplyContent Where ID = @MessageID",conn);
-			sql.Parameters.Add(new OleDbParameter("@ReplyTime",OleDbType.Date,8));
-			sql.Parameters["@ReplyTime"].Value=System.DateTime.Now.ToLongTimeString();
-			sql.Parameters.Add(new OleDbParameter("@ReplyContent",OleDbType.LongVarChar));
-			sql.Parameters["@ReplyContent"].Value=txtContent.Text;
-			sql.Parameters.Add(new OleDbParameter("@MessageID",OleDbType.BigInt));
-			sql.Parameters["@MessageID"].Value=Convert.ToInt32(lbMessageID.Text);
-			sql.ExecuteNonQuery();
-			conn.Close();
+			try
+			{
+				OleDbCommand sql=new OleDbCommand("Update Content Set IsReplyed = true,ReplyTime = @ReplyTime,ReplyContent = @ReplyContent Where ID = @MessageID",conn);
+				sql.Parameters.Add(new OleDbParameter("@ReplyTime",OleDbType.Date,8));
+				sql.Parameters["@ReplyTime"].Value=System.DateTime.Now.ToLongTimeString();
+				sql.Parameters.Add(new OleDbParameter("@ReplyContent",OleDbType.LongVarChar));
+				sql.Parameters["@ReplyContent"].Value=txtContent.Text;
+				sql.Parameters.Add(new OleDbParameter("@MessageID",OleDbType.BigInt));
+				sql.Parameters["@MessageID"].Value=Convert.ToInt32(lbMessageID.Text);
+				sql.ExecuteNonQuery();
+			}
+			finally
+			{
+				conn.Close();
+			}
 			Response.Redirect("index.aspx");
 		}
 	}

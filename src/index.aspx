@@ -31,7 +31,7 @@
 					<%# ShowReply(Convert.ToBoolean(DataBinder.Eval(Container.DataItem,"IsReplyed")),DataBinder.Eval(Container.DataItem,"ReplyTime","{0}"),DataBinder.Eval(Container.DataItem,"ReplyContent","{0}")) %>
 					<asp:Panel id="panControl" runat="server">
 						<a href='Reply.aspx?id=<%# DataBinder.Eval(Container.DataItem,"ID") %>'>回复</a>
-						<a href='Del.aspx?id=<%# DataBinder.Eval(Container.DataItem,"ID") %>'>删除</a>
+						<a href='Del.aspx?id=<%# DataBinder.Eval(Container.DataItem,"ID") %>&amp;key=<%# Session["DelKey"] %>'>删除</a>
 					</asp:Panel>
 				</td>
 			</tr>

@@ -109,62 +109,67 @@ using System.Web.UI.WebControls;
 			//总页数计算部分
 			OleDbConnection conn = db.CreateConnection();			
 			conn.Open();			
-			OleDbCommand sqlTotal = new OleDbCommand("Select Count("+KeyColumn+") From " + TableName ,conn);
-			int Counter = Convert.ToInt32(sqlTotal.ExecuteScalar());
-			if(Counter % pageSize != 0)
-				countPage = Counter / pageSize + 1;
-			else
-				countPage = Counter / pageSize;
-
-			if(ToPage>countPage)
+			try
 			{
-				thisPage=countPage;
-			}
+				OleDbCommand sqlTotal = new OleDbCommand("Select Count("+KeyColumn+") From " + TableName ,conn);
+				int Counter = Convert.ToInt32(sqlTotal.ExecuteScalar());
+				if(Counter % pageSize != 0)
+					countPage = Counter / pageSize + 1;
+				else
+					countPage = Counter / pageSize;
+
+				if(ToPage>countPage)
+				{
+					thisPage=countPage;
+				}
 			
-			//分页算法
-			if(thisPage <= 1)
-				Sql = "Select Top "+ pageSize +" " + Columns + " From " + TableName  + " Order By " + OrderColumn;
-			else
-			{
-				Sql = "Select Top "+ pageSize +" " + Columns + " From " + TableName +
-					" Where " + KeyColumn + " Not In ( Select Top " + pageSize*(thisPage-1) +
-					" " + KeyColumn + " From " + TableName +" Order By " + OrderColumn +" ) Order By " +OrderColumn;
-			}
+				//分页算法
+				if(thisPage <= 1)
+					Sql = "Select Top "+ pageSize +" " + Columns + " From " + TableName  + " Order By " + OrderColumn;
+				else
+				{
+					Sql = "Select Top "+ pageSize +" " + Columns + " From " + TableName +
+						" Where " + KeyColumn + " Not In ( Select Top " + pageSize*(thisPage-1) +
+						" " + KeyColumn + " From " + TableName +" Order By " + OrderColumn +" ) Order By " +OrderColumn;
+				}
 				
-			OleDbDataAdapter odaPost=new OleDbDataAdapter(Sql,conn);
-			DataSet dsPost=new DataSet();
-			odaPost.Fill(dsPost,"infList");
-			//设置分页样式
-			lbTotalPage.Text = Convert.ToString(countPage);  
-			hlkFirstPage.NavigateUrl = "?ToPage=1";  
-			hlkLastPage.NavigateUrl = "?ToPage="+countPage;  
-			lbCurrentPage.Text = Convert.ToString(thisPage);  
+				OleDbDataAdapter odaPost=new OleDbDataAdapter(Sql,conn);
+				DataSet dsPost=new DataSet();
+				odaPost.Fill(dsPost,"infList");
+				//设置分页样式
+				lbTotalPage.Text = Convert.ToString(countPage);  
+				hlkFirstPage.NavigateUrl = "?ToPage=1";  
+				hlkLastPage.NavigateUrl = "?ToPage="+countPage;  
+				lbCurrentPage.Text = Convert.ToString(thisPage);  
 			  
-			if (thisPage <=1)  
-			{  
-				hlkPrevPage.Enabled=false;
-				thisPage =1;
-			}  
-			else  
-			{  
-				hlkPrevPage.Enabled=true;
-				hlkPrevPage.NavigateUrl = "?ToPage=" + Convert.ToString(thisPage-1);  
-			}  
-			if (thisPage>=countPage)  
-			{  
-				hlkNextPage.Enabled=false;
-				thisPage = countPage;
-			}  
-			else  
-			{  
-				hlkNextPage.Enabled=true;
-				hlkNextPage.NavigateUrl = "?ToPage=" + Convert.ToString(ToPage+1);
-			}  
+				if (thisPage <=1)  
+				{  
+					hlkPrevPage.Enabled=false;
+					thisPage =1;
+				}  
+				else  
+				{  
+					hlkPrevPage.Enabled=true;
+					hlkPrevPage.NavigateUrl = "?ToPage=" + Convert.ToString(thisPage-1);  
+				}  
+				if (thisPage>=countPage)  
+				{  
+					hlkNextPage.Enabled=false;
+					thisPage = countPage;
+				}  
+				else  
+				{  
+					hlkNextPage.Enabled=true;
+					hlkNextPage.NavigateUrl = "?ToPage=" + Convert.ToString(ToPage+1);
+				}  
 
-			rptList.DataSource=dsPost.Tables["infList"].DefaultView;
-			rptList.DataBind();
-
-			conn.Close() ;
+				rptList.DataSource=dsPost.Tables["infList"].DefaultView;
+				rptList.DataBind();
+			}
+			finally
+			{
+				conn.Close() ;
+			}
 		}
 
 		#region Web 窗体设计器生成的代码
@@ -231,13 +236,15 @@ using System.Web.UI.WebControls;
 
 		private void btnSubmit_Click(object sender, System.EventArgs e)  
 		{	
+			if(!Page.IsValid)	//浏览器未做客户端验证时，由服务器端验证
+				return;
 			GuestBook gbkUser=new GuestBook();  
 			gbkUser.UserName=Server.HtmlEncode(txtUserName.Text);  
-			gbkUser.Email=txtEmail.Text;  
+			gbkUser.Email=Server.HtmlEncode(txtEmail.Text);  
 			gbkUser.Content=Server.HtmlEncode(txtContent.Text);  
-			gbkUser.HomePage=txtHomePage.Text;  
+			gbkUser.HomePage=Server.HtmlEncode(txtHomePage.Text);  
 			gbkUser.Ip=this.Page.Request.UserHostAddress.ToString();  
-			gbkUser.QQ=txtQQ.Text;   
+			gbkUser.QQ=Server.HtmlEncode(txtQQ.Text);   
 			if(chkIsHidden.Checked==true)  
 				gbkUser.IsHidden=true;  
 			else  

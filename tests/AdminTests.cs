@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -107,7 +108,9 @@ namespace gbookmdb.Tests
 			Browser admin = site.NewBrowser();
 			LogIn(admin, "admin");
 			string name = "删" + Guid.NewGuid(), id = PostAsAdmin(admin, name, "删掉");
-			var request = new HttpRequestMessage(HttpMethod.Get, "Del.aspx?id=" + id);
+			Assert.Contains(name, admin.Get("Del.aspx?id=" + id));	// 不是留言本页面上的删除链接
+			string link = Regex.Match(Browser.Message(admin.Get("index.aspx"), name), "Del.aspx\\?id=" + id + "&amp;key=\\w+").Value;
+			var request = new HttpRequestMessage(HttpMethod.Get, WebUtility.HtmlDecode(link));
 			request.Headers.Referrer = new Uri(site.BaseUrl + "index.aspx?ToPage=1");
 			HttpResponseMessage response = admin.Client.SendAsync(request).Result;
 			Assert.Equal(request.Headers.Referrer, response.RequestMessage.RequestUri);
@@ -120,6 +123,8 @@ namespace gbookmdb.Tests
 			Browser admin = site.NewBrowser();
 			LogIn(admin, "admin");
 			Assert.Contains("alert('原密码错误！')", ChangePassword(admin, admin.Get("ChgPwd.aspx"), "wrong", "other"));
+			string form = admin.Get("ChgPwd.aspx");
+			Assert.Contains("两次输入的新密码不一致", admin.Submit(form, "ChgPwd.aspx", "txtOldPwd", "admin", "txtPwd1", "one", "txtPwd2", "two", "btnSubmit", "修改"));
 			Assert.Contains("alert('密码修改成功！')", ChangePassword(admin, admin.Get("ChgPwd.aspx"), "admin", "newpass"));
 			Assert.Contains(">管理登录<", LogIn(site.NewBrowser(), "admin"));
 			Assert.Contains(">退出管理<", LogIn(site.NewBrowser(), "newpass"));

@@ -91,7 +91,7 @@ namespace gbookmdb.Tests
 			Browser browser = site.NewBrowser();
 			string full = "全" + Id(), bare = "空" + Id();
 			browser.PostMessage(full, "有", "txtEmail", "a@b.cn", "txtHomePage", "http://example.com", "txtQQ", "123456");
-			string page = browser.PostMessage(bare, "无", "txtQQ", "1234");
+			string page = browser.PostMessage(bare, "无");
 			string message = Browser.Message(page, full);
 			Assert.Contains("邮箱：<a href='mailto:a@b.cn'>a@b.cn</a>", message);
 			Assert.Contains("主页：<a href='http://example.com' target=_blank>", message);
@@ -100,6 +100,18 @@ namespace gbookmdb.Tests
 			Assert.DoesNotContain("邮箱", message);
 			Assert.DoesNotContain("主页", message);
 			Assert.DoesNotContain("OICQ", message);
+		}
+
+		[Fact]
+		public void FieldsAreCheckedAndEncodedOnTheServer()
+		{
+			Browser browser = site.NewBrowser();
+			string refused = "拒" + Id(), quoted = "引" + Id();
+			string page = browser.PostMessage(refused, "无脚本的浏览器", "txtHomePage", "www.example.com");
+			Assert.Contains("主页格式不正确", page);
+			Assert.DoesNotContain(refused, browser.Get("index.aspx"));
+			page = browser.PostMessage(quoted, "有", "txtEmail", "o'neil@example.com");
+			Assert.Contains("<a href='mailto:o&#39;neil@example.com'>", Browser.Message(page, quoted));
 		}
 	}
 }
