@@ -47,7 +47,7 @@ using System.Web.UI.WebControls;
 			if(Request.ServerVariables["HTTP_REFERER"]==null)
 				Response.Redirect("index.aspx");
 			else
-				Response.Redirect("" + Request.ServerVariables["HTTP_REFERER"]);
+				Response.Redirect(Request.ServerVariables["HTTP_REFERER"]);
 		}
 
 		#region Web 窗体设计器生成的代码

@@ -40,7 +40,7 @@ using System.Data.OleDb;
 				sql.Parameters.Add(new OleDbParameter("@Content",OleDbType.LongVarChar));
 				sql.Parameters["@Content"].Value=p.Content;
 				sql.Parameters.Add(new OleDbParameter("@IsHidden",OleDbType.Boolean));
-				sql.Parameters["@IsHidden"].Value=Convert.ToBoolean(p.IsHidden);
+				sql.Parameters["@IsHidden"].Value=p.IsHidden;
 				sql.ExecuteNonQuery();
 
 				conn.Close();

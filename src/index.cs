@@ -243,7 +243,7 @@ using System.Web.UI.WebControls;
 			gbkUser.Email=Server.HtmlEncode(txtEmail.Text);  
 			gbkUser.Content=Server.HtmlEncode(txtContent.Text);  
 			gbkUser.HomePage=Server.HtmlEncode(txtHomePage.Text);  
-			gbkUser.Ip=this.Page.Request.UserHostAddress.ToString();  
+			gbkUser.Ip=this.Page.Request.UserHostAddress;  
 			gbkUser.QQ=Server.HtmlEncode(txtQQ.Text);   
 			if(chkIsHidden.Checked==true)  
 				gbkUser.IsHidden=true;  
